@@ -35,6 +35,7 @@ namespace Milarex.AccountServices
     /// the list operations.
     /// </summary>
     [DataContract]
+    [KnownType(typeof(MilarexDownloadDescription))]
     public class BrokerDownloadInfoFull : BrokerDownloadInfo
     {
         /// <summary>
@@ -128,6 +129,7 @@ namespace Milarex.AccountServices
     /// itself.
     /// </summary>
     [DataContract]
+    [KnownType(typeof(MilarexDownloadDependency))]
     public class BrokerDownloadInfo
     {
         /// <summary>

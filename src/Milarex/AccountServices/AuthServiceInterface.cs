@@ -430,6 +430,7 @@ namespace Milarex.AccountServices
         /// Returns the registered Workbench processes.
         /// </summary>
         [OperationContract]
+        [ServiceKnownType(typeof(List<int>))]
         IReadOnlyList<int> GetWorkbenchProcessIds();
 
         /// <summary>
@@ -514,6 +515,8 @@ namespace Milarex.AccountServices
         /// Triggered by the license server when a license session changes.
         /// </summary>
         [OperationContract]
+        [ServiceKnownType(typeof(LicenseSessionUpdatedStruct))]
+        [ServiceKnownType(typeof(NotifyMessageInformation))]
         void NotifyEvent(ServiceCallbackEventType type, object eventArgs);
     }
 }
