@@ -548,13 +548,13 @@ namespace Milarex.AccountServices
         /// The expiration time of this license.
         /// </summary>
         [DataMember]
-        public Nullable<DateTimeOffset> ExpirationDate { get; set; }
+        public DateTimeOffset? ExpirationDate { get; set; }
 
         /// <summary>
         /// The inactivity timeout of this license.
         /// </summary>
         [DataMember]
-        public Nullable<TimeSpan> UserInactivityTimeout { get; set; }
+        public TimeSpan? UserInactivityTimeout { get; set; }
 
         /// <summary>
         /// The collection of products that are licenses.
